@@ -1,0 +1,7 @@
+namespace Contract.Common
+{
+    public class Device
+    {
+        public long Handle { get; set; }
+    }
+}
