@@ -6,12 +6,11 @@ using Newtonsoft.Json.Linq;
 namespace Ixtelin.Synapse3.ApplicationInfoVM
 {
     /// <summary>
-    /// Tells whether an application is installed: its details file names the application and its executable.
+    /// Tells whether an application is installed: its details file names its executable.
     /// </summary>
     public class ApplicationVM : ObservableObjectModel
     {
         #region Public Property
-        public string ApplicationName { get; }
         public bool IsInstalled { get; }
         #endregion
 
@@ -19,7 +18,6 @@ namespace Ixtelin.Synapse3.ApplicationInfoVM
         public ApplicationVM(string applicationDetailsPath)
         {
             var details = JObject.Parse(File.ReadAllText(applicationDetailsPath));
-            ApplicationName = (string)details["Name"];
             IsInstalled = File.Exists(Environment.ExpandEnvironmentVariables((string)details["ExecutablePath"]));
         }
         #endregion
