@@ -93,7 +93,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
             set
             {
                 volumeControlDataContext = value;
-                OnPropertyChanged<AudioAppsChannelVM>("VolumeControlDataContext");
+                OnPropertyChanged<VolumeControlVM>("VolumeControlDataContext");
             }
         }
         public AudioPropertiesControlVM AudioPropertiesDataContext
@@ -130,7 +130,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
             set
             {
                 bassBosstDataContext = value;
-                OnPropertyChanged<VolumeControlVM>("BassBosstDataContext");
+                OnPropertyChanged<SoundBassBoostVM>("BassBosstDataContext");
             }
         }
         public VoiceClarityVM VoiceClarityDataContext
@@ -139,7 +139,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
             set
             {
                 voiceClarityDataContext = value;
-                OnPropertyChanged<VolumeControlVM>("VoiceClarityDataContext");
+                OnPropertyChanged<VoiceClarityVM>("VoiceClarityDataContext");
             }
         }
         public SoundNormalizationControlVM SoundNormalizationDataContext
@@ -148,7 +148,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
             set
             {
                 soundNormalizationDataContext = value;
-                OnPropertyChanged<VolumeControlVM>("SoundNormalizationDataContext");
+                OnPropertyChanged<SoundNormalizationControlVM>("SoundNormalizationDataContext");
             }
         }
         public MicVolumeControlVM MicVolumeDataContext
