@@ -640,10 +640,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
                 return;
             }
             ApplicationSetting._instance.ActiveProfile = this.SelectedProfile.DeviceProfile;
-            Profile profile1 = new Profile();
-            profile1.Device = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.ConvertDevice();
-            profile1 = SelectedProfile.DeviceProfile;
-            profileControllerClient.Set(profile1);
+            profileControllerClient.Set(SelectedProfile.DeviceProfile);
             LoadControlsForSelectedTab();
             SetBusyAnimationVisibility(false);
         }
@@ -681,15 +678,14 @@ namespace Ixtelin.Synapse3.KittyViewModel
                 }
                 Device device = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice.ConvertDevice();
                 var activeProfile = profileControllerClient.GetActiveProfileByDeviceHandle(device.Handle);
-                Profile finalProfile = activeProfile;
-                if (string.IsNullOrEmpty(finalProfile.Name))
+                if (string.IsNullOrEmpty(activeProfile.Name))
                 {
                     SetBusyAnimationVisibility(false);
                     return;
                 }
                 PutOnUiThread(() =>
                 {
-                    SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == finalProfile.ProfileId);
+                    SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == activeProfile.ProfileId);
                     GetProfileList.Remove(profileToBeDeleted);
                     GetProfileList = ProfileComparer.Sort(GetProfileList);
                 });
