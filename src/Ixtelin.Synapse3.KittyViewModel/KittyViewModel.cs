@@ -573,7 +573,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
             SetBusyAnimationVisibility(true);
             var deviceInfo = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice;
             List<Profile> profileList = profileControllerClient.GetProfilesByDeviceHandle(deviceInfo.Handle);
-            var selectedProfileGetter = profileControllerClient.GetActiveProfileByDeviceHandle(deviceInfo.Handle);
+            var activeProfile = profileControllerClient.GetActiveProfileByDeviceHandle(deviceInfo.Handle);
 
             PutOnUiThread(() =>
             {
@@ -584,7 +584,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
                 }
 
                 GetProfileList = ProfileComparer.Sort(GetProfileList);
-                SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == selectedProfileGetter.ProfileId);
+                SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == activeProfile.ProfileId);
                 SetBusyAnimationVisibility(false);
             });
             
@@ -602,7 +602,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
                         
                 var deviceInfo = ApplicationSetting.GetApplicationSettingInstance().CurrentDevice;
                 List<Profile> profileList = profileControllerClient.GetProfilesByDeviceHandle(deviceInfo.Handle);
-                var selectedProfileGetter = profileControllerClient.GetActiveProfileByDeviceHandle(deviceInfo.Handle);
+                var activeProfile = profileControllerClient.GetActiveProfileByDeviceHandle(deviceInfo.Handle);
 
                 PutOnUiThread(() =>
                         {
@@ -613,7 +613,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
                             }
 
                             GetProfileList = ProfileComparer.Sort(GetProfileList);
-                            SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == selectedProfileGetter.ProfileId);
+                            SelectedProfile = GetProfileList.FirstOrDefault(t => t.DeviceProfile.ProfileId == activeProfile.ProfileId);
                 });
                 
                 if (SelectedProfile != null)
