@@ -51,7 +51,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
         private AudioAppsChannelVM audioAppsChannelDataContext;
         private AudioPropertiesControlVM audioPropertiesDataContext;
         private BrightnessModel brightnessDataContext;
-        private Ixtelin.Synapse3.Model.LightingModel lightingDataContext;
+        private LightingModel lightingDataContext;
         private Ixtelin.Synapse3.KittyModel.KittyModel kittyModel;
         private KittyProfile selectedProfile;
         private ProfileControllerClient profileControllerClient;
@@ -524,7 +524,7 @@ namespace Ixtelin.Synapse3.KittyViewModel
         {
             if (ApplicationDataContext == null)
             {
-                var applicationDetailsPath = Path.GetFullPath(Path.Combine(System.Reflection.Assembly.GetExecutingAssembly().Location, @"..\")).TrimEnd('\\') + "/TwitchApplicationDetails.json";
+                var applicationDetailsPath = Path.GetFullPath(Path.Combine(Assembly.GetExecutingAssembly().Location, @"..\")).TrimEnd('\\') + "/TwitchApplicationDetails.json";
                 ApplicationDataContext = new ApplicationVM(applicationDetailsPath);
             }
         }
